@@ -91,8 +91,15 @@ public class shoot : MonoBehaviour
 
     private void LateUpdate()
     {
-        // Right click fires the spread at most once every 3 s.
-        if (Input.GetMouseButtonDown(1) & time >= expected & big)
+        if (Input.GetMouseButtonDown(1))
+        {
+            BarelShot();
+        }
+    }
+    public void BarelShot()
+    {
+        // Right click and the button fire the spread at most once every 3 s.
+        if (time >= expected & big)
         {
             big = false;
             time = 0;
@@ -117,12 +124,6 @@ public class shoot : MonoBehaviour
             }
 
         }
-        
-
-    }
-    public void BarelShot()
-    {
-        
     }
     public void dmg_plus(float plus)
     {
@@ -161,9 +162,7 @@ public class shoot : MonoBehaviour
     }
     public void bullet_speed(float plus)
     {
-
-
-
+        a1.GetComponent<gogogo>().speed += plus;
     }
 
 
