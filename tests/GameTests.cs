@@ -69,6 +69,14 @@ public class GameTests
     }
 
     [Fact]
+    public void PlayerTurnsToTheMouse()
+    {
+        Run("mouse 280 420", "wait 1");
+        Assert.Equal(-0.707f, player.transform.up.x, 2);
+        Assert.Equal(0.707f, player.transform.up.y, 2);
+    }
+
+    [Fact]
     public void LeftClickFiresOneBulletTowardTheMouseAtMostEvery0_1s()
     {
         Run("wait 6", "mouse 520 300", "click 0", "click 0", "wait 9");
@@ -100,6 +108,20 @@ public class GameTests
     {
         Run("press Player bullet_speed 5", "wait 6", "mouse 520 300", "click 0", "wait 1");
         Assert.Equal(0.3f, X(Assert.Single(Named("Bullet(Clone)")).transform), 3);
+    }
+
+    [Fact]
+    public void ShopTakesMoneyAndRaisesStatAndCost()
+    {
+        string[] buy = { "press Player dmg_plus 1", "press Player dmgn_plus 1", "press Player n_plus 1", "press Player hp_plus 5" };
+        Run(buy);
+        Assert.Equal((5f, 3f, 3, 100f), (sh.dmg, sh.dmg_barel, sh.n_barel, ct.maxHP));
+        sp.money = 1000;
+        Run(buy);
+        Assert.Equal((6f, 4f, 4, 107f, 107f), (sh.dmg, sh.dmg_barel, sh.n_barel, ct.maxHP, ct.HP));
+        Assert.Equal(1000 - 10 - 20 - 50 - 10, sp.money);
+        Assert.Equal(new[] { "COST : 22", "COST : 47", "COST : 325", "COST : 20" },
+            new[] { "DMGCost", "SpecialDMGCost", "SpecialNCost", "HPCost" }.Select(TextOf));
     }
 
     [Fact]
@@ -145,6 +167,239 @@ public class GameTests
     {
         Run("key f");
         Assert.Equal(new[] { false, true, false, false }, new[] { "Panel1", "Panel2", "Panel3", "Panel4" }.Select(p => Program.Find(p).activeSelf));
+    }
+
+    [Fact]
+    public void FollowerChasesThePlayerAndRunnerMovesDown()
+    {
+        folow go = Put("Go", 0, 5).GetComponent<folow>(), runner = Put("Runner", 3, 5).GetComponent<folow>();
+        Run("wait 10");
+        Assert.Equal((0f, 4.7f), (X(go), Y(go)), new Near());
+        Assert.Equal((3f, 4.8f), (X(runner), Y(runner)), new Near());
+    }
+
+    [Fact]
+    public void ShootersFireMonsterBulletsAtThePlayer()
+    {
+        Still("Shooter", 0, 4);
+        Assert.True(WaitFor(() => Named("MonsterBullet(Clone)").Any(), 200));
+        monster_gogogo b = Named("MonsterBullet(Clone)")[0].GetComponent<monster_gogogo>();
+        float y = Y(b);
+        Run("wait 5");
+        Assert.Equal((10f, 4f), (b.dmg, b.speed));
+        Assert.InRange(y - Y(b), 0.35f, 0.41f);
+        Assert.InRange(X(b), -0.1f, 0.1f);
+    }
+
+    [Fact]
+    public void NShootFiresARingOfNShootBullets()
+    {
+        Still("Runner", 0, 4);
+        Assert.True(WaitFor(() => Named("MonsterBullet(Clone)").Any(), 100));
+        Assert.Equal(6, Named("MonsterBullet(Clone)").Select(b => System.Math.Round(b.transform.rotation.eulerAngles.z)).Distinct().Count());
+    }
+
+    [Fact]
+    public void PlayerBulletsHurtMonstersAndADeathPays()
+    {
+        folow m = Still("Go", 3, 3);
+        gogogo b = Bullet(3, 3, 4);
+        sp.live_monsters = 1;
+        Run("wait 1");
+        Assert.Equal(6, m.HP);
+        Assert.True(b == null);
+        Bullet(3, 3, 6);
+        Run("wait 2");
+        Assert.True(m == null);
+        Assert.Equal((5L, 0, "Alive : 0"), (sp.money, sp.live_monsters, TextOf("Alive")));
+    }
+
+    [Fact]
+    public void TouchingThePlayerHurtsByTypeAndJumpsBack()
+    {
+        sp.live_monsters = 1;
+        folow go = Put("Go", 0, 0).GetComponent<folow>();
+        Run("wait 1");
+        Assert.Equal(80, ct.HP);
+        Assert.InRange(Y(go), 5, 10);
+        Put("Shooter", 0, 0);
+        Run("wait 1");
+        Assert.Equal(79, ct.HP);
+        folow zombie = Put("Zombie", 0, 0).GetComponent<folow>();
+        Run("wait 1");
+        Assert.Equal(79, ct.HP);
+        Assert.Equal(0, Y(zombie), 3);
+    }
+
+    [Fact]
+    public void MonsterBulletsHitThePlayerAndTradeDamageWithPlayerBullets()
+    {
+        sp.live_monsters = 1;
+        MonsterBullet(0, 0, 5);
+        Run("wait 1");
+        // monster_gogogo and controller each take the bullet's dmg.
+        Assert.Equal(90, ct.HP);
+        Assert.Empty(Tagged("monster_bullet"));
+
+        monster_gogogo mb = MonsterBullet(3, 3, 10);
+        gogogo pb = Bullet(3, 3, 4);
+        Run("wait 1");
+        Assert.Equal(6, mb.dmg);
+        Assert.True(pb == null);
+        pb = Bullet(3, 3, 8);
+        Run("wait 1");
+        Assert.True(mb == null);
+        Assert.Equal(2, pb.dmg);
+        // 8 against 4 leaves 4, which then meets the equal case.
+        mb = MonsterBullet(-3, 3, 8);
+        pb = Bullet(-3, 3, 4);
+        Run("wait 1");
+        Assert.True(mb == null && pb == null);
+    }
+
+    [Fact]
+    public void FireAndCannonBulletsRemoveMonsterBullets()
+    {
+        monster_gogogo a = MonsterBullet(3, 3, 10), b = MonsterBullet(-3, 3, 10);
+        GameObject fire = new GameObject("Fire") { layer = 12 };
+        fire.AddComponent<CircleCollider2D>();
+        fire.transform.position = a.transform.position;
+        Put("CannonShell2", -3, 3);
+        Run("wait 1");
+        Assert.True(a == null && b == null);
+    }
+
+    [Fact]
+    public void BombChasesThePlayerTradesDamageHurtsAndLeaves()
+    {
+        sp.live_monsters = 1;
+        bomb bm = Put("Bomb", 0, 4).GetComponent<bomb>();
+        Run("wait 10");
+        Assert.Equal((0f, 3.6f), (X(bm), Y(bm)), new Near());
+        gogogo b = Bullet(0, Y(bm), 4);
+        Run("wait 1");
+        Assert.Equal(6, bm.dmg);
+        Assert.True(b == null);
+        bm.transform.position = player.transform.position;
+        Run("wait 1");
+        Assert.Equal(94, ct.HP);
+        Assert.True(bm == null);
+        bm = Put("Bomb", 0, 4).GetComponent<bomb>();
+        sp.live_monsters = 0;
+        Run("wait 2");
+        Assert.True(bm == null);
+    }
+
+    [Fact]
+    public void NecromancerRaisesCountedZombies()
+    {
+        folow n = Still("Necromancer", 0, 5);
+        n.GetComponent<necromancer>().interval = 0.1f;
+        Run("wait 6");
+        Assert.Equal(3, Y(Assert.Single(Named("Zombie(Clone)")).transform), 3);
+        Assert.Equal(1, sp.live_monsters);
+    }
+
+    [Fact]
+    public void PlayerDeathResetsTheRoundAndNoMonstersHeals()
+    {
+        sp.lvl = 3;
+        Run("press Spawner startround", "wait 1");
+        MonsterBullet(5, 5, 1);
+        player.transform.position = new Vector3(Program.playerX + 2, Program.playerY + 2, 0);
+        ct.HP = 0;
+        Run("wait 2");
+        Assert.Equal((false, false, 100f), (sp.roundrunning, sp.inbattle, ct.HP));
+        Assert.Empty(Tagged("monster"));
+        Assert.Empty(Tagged("monster_bullet"));
+        Assert.Equal((0f, 0f), (X(player.transform), Y(player.transform)), new Near());
+
+        sp.live_monsters = 1;
+        ct.HP = 50;
+        Run("wait 1");
+        Assert.Equal((50f, "HP : 50"), (ct.HP, TextOf("HP")));
+        sp.live_monsters = 0;
+        Run("wait 1");
+        Assert.Equal(100, ct.HP);
+    }
+
+    [Fact]
+    public void CannonPricesPurchasesAndUpgradesFollowLevelAndMoney()
+    {
+        cannon shop = Program.Find("CannonShop").GetComponent<cannon>();
+        sp.lvl = 34;
+        sp.money = 10000;
+        Run("wait 1", "press CannonShop kupitdelo1");
+        Assert.Equal((false, "LVL 35"), (shop.cannon1.activeSelf, TextOf("Cannon1Cost")));
+        sp.lvl = 35;
+        Run("wait 1");
+        Assert.Equal(("3000", "20", "LVL 80"), (TextOf("Cannon1Cost"), TextOf("Cannon1DMGCost"), TextOf("Cannon2Cost")));
+        sp.lvl = 80;
+        Run("wait 1");
+        Assert.Equal(("5000", "5000"), (TextOf("Cannon2Cost"), TextOf("Cannon2DMGCost")));
+        sp.money = 4999;
+        Run("press CannonShop kupitdelo2");
+        Assert.False(shop.cannon2.activeSelf);
+
+        sp.money = 3000 + 5000 + 20 + 5000;
+        Run("press CannonShop kupitdelo1", "press CannonShop kupitdelo2", "press CannonShop deloplus 1", "press CannonShop deloplus 5");
+        Assert.Equal((true, true, false, 0L), (shop.cannon1.activeSelf, shop.cannon2.activeSelf, shop.gameObject.activeSelf, sp.money));
+        Assert.Equal((6f, 10f), (Program.Find("Cannon1_monster").GetComponent<delo_shoot>().dmg, Program.Find("Cannon2_monster_bullet").GetComponent<delo_shoot>().dmg));
+        Assert.Equal(("COST : 82", "COST : 5172"), (TextOf("Cannon1DMGCost"), TextOf("Cannon2DMGCost")));
+    }
+
+    [Fact]
+    public void TurretsFireHomingShellsThatHurtMonsters()
+    {
+        Program.Find("Cannon1").SetActive(true);
+        folow m = Still("Go", -4, 6);
+        m.HP = 100;
+        sp.live_monsters = 1;
+        Assert.True(WaitFor(() => Named("CannonShell(Clone)").Any(), 200));
+        m.transform.position = m.transform.position + new Vector3(3, 0, 0);
+        Assert.True(WaitFor(() => m.HP < 100, 100));
+        Assert.Equal(95, m.HP);
+    }
+
+    [Fact]
+    public void ConsoleCommandsWorkOnlyAfterTheCode()
+    {
+        Run("type ConsoleCommand money", "type ConsoleAmount 50", "press Console send");
+        Assert.Equal(0, sp.money);
+        Run("type ConsoleCommand 314159265358979323", "press Console send");
+        foreach (string command in new[] { "money", "dmg", "lvl" }) Run("type ConsoleCommand " + command, "press Console send");
+        Assert.Equal((50L, 55f, 51), (sp.money, sh.dmg, sp.lvl));
+    }
+
+    [Fact]
+    public void SliderSetsTheVolume()
+    {
+        Run("slide Music 0.5");
+        Assert.Equal(0.25f, Program.Find("Music").GetComponent<AudioSource>().volume);
+    }
+
+    [Fact]
+    public void WallsRemovePlayerBulletsAndMonsters()
+    {
+        GameObject b = Put("Bullet", 0, 15), m = Put("Go", 0, -15);
+        Run("wait 1");
+        Assert.True(b == null && m == null);
+    }
+
+    [Fact]
+    public void CopyTextMirrorsTheHPText()
+    {
+        ct.HP = 42;
+        Run("wait 1");
+        Assert.Equal("HP : 42", TextOf("HPCopy"));
+    }
+
+    [Fact]
+    public void CameraFollowsThePlayer()
+    {
+        player.transform.position = new Vector3(Program.playerX + 5, Program.playerY, 0);
+        Run("wait 1");
+        Assert.Equal(0.4f, X(Program.Find("Camera").transform), 3);
     }
 
     // Compares pairs of positions to two decimals.
