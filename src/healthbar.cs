@@ -7,7 +7,6 @@ public class healthbar : MonoBehaviour
 {
     public float maxhp;
     public Transform target;
-    public float height = 0.8f;
 
     // Update is called once per frame
     void Update()
@@ -18,7 +17,8 @@ public class healthbar : MonoBehaviour
             Destroy(gameObject);
             return;
         }
-        transform.position = new Vector3(target.position.x, target.position.y + height, target.position.z);
+        // Just above the monster.
+        transform.position = new Vector3(target.position.x, target.position.y + 0.8f, target.position.z);
         transform.localScale = new Vector3(target.GetComponent<folow>().HP / maxhp, transform.localScale.y, transform.localScale.z);
     }
 }

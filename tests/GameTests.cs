@@ -192,7 +192,7 @@ public class GameTests
     }
 
     [Fact]
-    public void NShootFiresARingOfNShootBullets()
+    public void NShootFiresNShootBulletsAtOnce()
     {
         Still("Runner", 0, 4);
         Assert.True(WaitFor(() => Named("MonsterBullet(Clone)").Any(), 100));
