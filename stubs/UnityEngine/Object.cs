@@ -171,7 +171,8 @@ namespace UnityEngine
             bool start = method == "Start";
             foreach (MonoBehaviour m in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList())
             {
-                if (!m.gameObject.activeInHierarchy || m.started != !start) continue;
+                // Start once, before the first Update; Update and LateUpdate only once started.
+                if (!m.gameObject.activeInHierarchy || m.started == start) continue;
                 m.started = true;
                 Call(m, method, null);
             }
