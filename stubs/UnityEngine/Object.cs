@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        public virtual string name { get; set; }
+        public string name;
         internal virtual bool alive => true;
 
         // As in Unity, a destroyed object (and each of its components) compares equal to null.
@@ -102,7 +102,6 @@ namespace UnityEngine
     {
         public GameObject gameObject;
         internal override bool alive => gameObject.alive;
-        public override string name { get => gameObject.name; set => gameObject.name = value; }
         public Transform transform => gameObject.transform;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
