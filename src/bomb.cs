@@ -40,8 +40,7 @@ public class bomb : MonoBehaviour
         try
         {
             // A layer-8 object without gogogo throws, and the catch leaves the bomb unchanged.
-            // Otherwise the larger dmg survives with the difference, checked in turn as in
-            // monster_gogogo.
+            // Otherwise the larger dmg survives with the difference; equal values remove both.
             if (collision.gameObject.layer == 8) /*player bullet */
             {
                 if (dmg > collision.gameObject.transform.GetComponent<gogogo>().dmg)
@@ -49,12 +48,12 @@ public class bomb : MonoBehaviour
                     dmg -= collision.gameObject.transform.GetComponent<gogogo>().dmg;
                     Destroy(collision.gameObject);
                 }
-                if (dmg < collision.gameObject.transform.GetComponent<gogogo>().dmg)
+                else if (dmg < collision.gameObject.transform.GetComponent<gogogo>().dmg)
                 {
                     collision.gameObject.transform.GetComponent<gogogo>().dmg -= dmg;
                     Destroy(gameObject);
                 }
-                if (dmg == collision.gameObject.transform.GetComponent<gogogo>().dmg)
+                else if (dmg == collision.gameObject.transform.GetComponent<gogogo>().dmg)
                 {
                     Destroy(gameObject);
                     Destroy(collision.gameObject);

@@ -168,13 +168,13 @@ public class delo_gogogo : MonoBehaviour
                     dmg -= collision.gameObject.transform.GetComponent<monster_gogogo>().dmg;
                     Destroy(collision.gameObject);
                 }
-                if (dmg < collision.gameObject.transform.GetComponent<monster_gogogo>().dmg)
+                else if (dmg < collision.gameObject.transform.GetComponent<monster_gogogo>().dmg)
                 {
                     collision.gameObject.transform.GetComponent<monster_gogogo>().dmg -= dmg;
                     Destroy(gameObject);
                 }
                 // Equal values destroy both objects.
-                if (dmg == collision.gameObject.transform.GetComponent<monster_gogogo>().dmg)
+                else if (dmg == collision.gameObject.transform.GetComponent<monster_gogogo>().dmg)
                 {
                     Destroy(gameObject);
                     Destroy(collision.gameObject);

@@ -64,7 +64,7 @@ public class delo_shoot : MonoBehaviour
                 big = true;
                 expected = time + Random.Range(0, 1000000) / 1000000f;
             }
-            if ((time > expected) && (big == true))
+            if ((time > expected) && (big == true) && (target != null))
             {
                 if (type == "monster")
                 {

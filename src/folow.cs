@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class folow : MonoBehaviour
 {
-    public Random Rnd;
+    public System.Random Rnd;
     public Text tx;
     public short damage;
     public string type;
@@ -40,7 +40,7 @@ public class folow : MonoBehaviour
         {
 
         }
-        Rnd = new Random();
+        Rnd = new System.Random();
         spawner = GameObject.FindGameObjectWithTag("spwn");
         GameObject cw = Instantiate(healthbar, transform);
         cw.GetComponent<healthbar>().maxhp = HP;
@@ -120,7 +120,7 @@ public class folow : MonoBehaviour
             if (time >= 1.5 & !isRunning)
             {
                 isRunning = true;
-                expected = (time + rn.Next(0, 1000)/1000);
+                expected = (time + rn.Next(0, 1000)/1000f);
             }
             
 

@@ -33,9 +33,8 @@ public class monster_gogogo : MonoBehaviour
             return;
         }
 
-        // The larger dmg survives with the difference, e.g. 10 against 4 leaves this bullet at 6.
-        // The checks run in turn on the updated value, so 8 against 4 leaves 4 and then meets the
-        // equal case, removing both.
+        // The larger dmg survives with the difference, e.g. 10 against 4 leaves this bullet at 6;
+        // equal values remove both.
         if (collision.gameObject.layer == 8) /* player bullet | delo bullet*/
         {
             if (dmg > collision.gameObject.GetComponent<gogogo>().dmg)
@@ -43,12 +42,12 @@ public class monster_gogogo : MonoBehaviour
                 dmg -= collision.gameObject.GetComponent<gogogo>().dmg;
                 Destroy(collision.gameObject);
             }
-            if (dmg < collision.gameObject.GetComponent<gogogo>().dmg)
+            else if (dmg < collision.gameObject.GetComponent<gogogo>().dmg)
             {
                 collision.gameObject.GetComponent<gogogo>().dmg -= dmg;
                 Destroy(gameObject);
             }
-            if (dmg == collision.gameObject.GetComponent<gogogo>().dmg)
+            else if (dmg == collision.gameObject.GetComponent<gogogo>().dmg)
             {
                 Destroy(collision.gameObject);
                 Destroy(gameObject);

@@ -195,7 +195,7 @@ public class GameTests
     public void NShootFiresNShootBulletsAtOnce()
     {
         Still("Runner", 0, 4);
-        Assert.True(WaitFor(() => Named("MonsterBullet(Clone)").Any(), 100));
+        Assert.True(WaitFor(() => Named("MonsterBullet(Clone)").Any(), 130));
         Assert.Equal(6, Named("MonsterBullet(Clone)").Select(b => System.Math.Round(b.transform.rotation.eulerAngles.z)).Distinct().Count());
     }
 
@@ -250,11 +250,11 @@ public class GameTests
         Run("wait 1");
         Assert.True(mb == null);
         Assert.Equal(2, pb.dmg);
-        // 8 against 4 leaves 4, which then meets the equal case.
+        // 8 against 4 leaves 4, and the monster bullet goes on.
         mb = MonsterBullet(-3, 3, 8);
         pb = Bullet(-3, 3, 4);
         Run("wait 1");
-        Assert.True(mb == null && pb == null);
+        Assert.True(mb != null && mb.dmg == 4 && pb == null);
     }
 
     [Fact]
@@ -264,9 +264,12 @@ public class GameTests
         GameObject fire = new GameObject("Fire") { layer = 12 };
         fire.AddComponent<CircleCollider2D>();
         fire.transform.position = a.transform.position;
-        Put("CannonShell2", -3, 3);
+        delo_gogogo shell = Put("CannonShell2", -3, 3).GetComponent<delo_gogogo>();
+        shell.dmg = 14;
         Run("wait 1");
         Assert.True(a == null && b == null);
+        // 14 against 10 leaves the shell at 4, and it flies on.
+        Assert.True(shell != null && shell.dmg == 4);
     }
 
     [Fact]
@@ -276,13 +279,13 @@ public class GameTests
         bomb bm = Put("Bomb", 0, 4).GetComponent<bomb>();
         Run("wait 10");
         Assert.Equal((0f, 3.6f), (X(bm), Y(bm)), new Near());
-        gogogo b = Bullet(0, Y(bm), 4);
+        gogogo b = Bullet(0, Y(bm), 5);
         Run("wait 1");
-        Assert.Equal(6, bm.dmg);
-        Assert.True(b == null);
+        Assert.Equal(5, bm.dmg);
+        Assert.True(b == null && bm != null);
         bm.transform.position = player.transform.position;
         Run("wait 1");
-        Assert.Equal(94, ct.HP);
+        Assert.Equal(95, ct.HP);
         Assert.True(bm == null);
         bm = Put("Bomb", 0, 4).GetComponent<bomb>();
         sp.live_monsters = 0;

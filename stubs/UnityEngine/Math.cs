@@ -75,7 +75,7 @@ namespace UnityEngine
         public static float Atan2(float y, float x) => MathF.Atan2(y, x);
     }
 
-    public class Random
+    public static class Random
     {
         static System.Random generator = new System.Random();
         public static void InitState(int seed) => generator = new System.Random(seed);
