@@ -18,7 +18,7 @@ public class bomb : MonoBehaviour
     {
         Vector3 direction = target.transform.position - transform.position;
         direction.Normalize();
-        float angle = Mathf.Atan2(direction.y, direction.x) * (180 / Mathf.PI);
+        float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
         // The halved angle makes up for Translate applying the rotation twice; the bomb re-aims at
         // the player every frame.
         transform.rotation = Quaternion.Euler(0, 0, (angle - 90) / 2);

@@ -37,7 +37,7 @@ public class controller : MonoBehaviour
         hpshow.text = "HP : " + HP.ToString();
         Vector3 dir = Camera.main.ScreenToWorldPoint(Input.mousePosition) - transform.position;
         dir.Normalize();
-        float angle = Mathf.Atan2(dir.y, dir.x) * (180 / Mathf.PI);
+        float angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
         transform.rotation = Quaternion.Euler(0, 0, angle - 90);
         // Death resets the wave and the player in zomrelsom.
         if(HP <= 0)

@@ -61,9 +61,9 @@ public class folow : MonoBehaviour
         {
             Vector3 direction = target.transform.position - transform.position;
             direction.Normalize();
-            // Atan2 gives radians from the +x axis; 180/PI turns them into degrees, so a target
+            // Atan2 gives radians from the +x axis; Rad2Deg turns them into degrees, so a target
             // straight above gives 90.
-            float angle = Mathf.Atan2(direction.y, direction.x) * (180 / Mathf.PI);
+            float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
             transform.rotation = Quaternion.Euler(0, 0, angle + 90);
         }
         else
@@ -105,7 +105,7 @@ public class folow : MonoBehaviour
 
                 Vector3 relativePos = (target.position - transform.position);
                 relativePos.Normalize();
-                float angle = Mathf.Atan2(relativePos.y, relativePos.x) * (180 / Mathf.PI);
+                float angle = Mathf.Atan2(relativePos.y, relativePos.x) * Mathf.Rad2Deg;
                 // Bullets move with Translate(transform.up) in their own space, which applies the
                 // rotation twice; halving the angle makes up for it. Aiming right (0°) gives z =
                 // -45, which moves along +x. Range(-7, 8) on ints adds -7..7 degrees.
@@ -142,7 +142,7 @@ public class folow : MonoBehaviour
 
                     Vector3 relativePos = (target.position - transform.position);
                     relativePos.Normalize();
-                    float angle = Mathf.Atan2(relativePos.y, relativePos.x) * (180 / Mathf.PI);
+                    float angle = Mathf.Atan2(relativePos.y, relativePos.x) * Mathf.Rad2Deg;
                     Instantiate(bd, transform.position, Quaternion.Euler(transform.rotation.x, transform.rotation.y, (angle / 2) - 45 + (cocainBalance * (360/n_shoot))));
 
                 }

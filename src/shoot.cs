@@ -59,7 +59,7 @@ public class shoot : MonoBehaviour
             
             Vector3 dir = Camera.main.ScreenToWorldPoint(Input.mousePosition) - transform.position;
             dir.Normalize();
-            float angle = Mathf.Atan2(dir.y, dir.x) * (180 / Mathf.PI);
+            float angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
 
 
             // The angle is halved because the bullet moves with Translate in its own space.
@@ -116,7 +116,7 @@ public class shoot : MonoBehaviour
 
                 Vector3 dir = Camera.main.ScreenToWorldPoint(Input.mousePosition) - transform.position;
                 dir.Normalize();
-                float angle = Mathf.Atan2(dir.y, dir.x) * (180 / Mathf.PI);
+                float angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
 
                 // Float division spaces the shots by 180/n_barel in z: with 3 shots the offsets
                 // are 60, 120 and 180. With n_barel 0 the loop does not run.
