@@ -61,8 +61,8 @@ public class delo_gogogo : MonoBehaviour
 
                     Vector3 dif = target.transform.position - transform.position;
                     dif.Normalize();
-                    float rotatteto = Mathf.Atan2(dif.y, dif.x) * Mathf.Rad2Deg;
-                    transform.rotation = Quaternion.Euler(0f, 0f, (rotatteto - 90) / 2);
+                    float angle = Mathf.Atan2(dif.y, dif.x) * Mathf.Rad2Deg;
+                    transform.rotation = Quaternion.Euler(0f, 0f, (angle - 90) / 2);
 
                     transform.Translate(transform.up * Time.deltaTime * speed);
                 }
@@ -78,8 +78,8 @@ public class delo_gogogo : MonoBehaviour
 
                 Vector3 dif = target.transform.position - transform.position;
                 dif.Normalize();
-                float rotatteto = Mathf.Atan2(dif.y, dif.x) * Mathf.Rad2Deg;
-                transform.rotation = Quaternion.Euler(0f, 0f, (rotatteto - 90) / 2);
+                float angle = Mathf.Atan2(dif.y, dif.x) * Mathf.Rad2Deg;
+                transform.rotation = Quaternion.Euler(0f, 0f, (angle - 90) / 2);
 
                 transform.Translate(transform.up * Time.deltaTime * speed);
                 }
@@ -119,8 +119,8 @@ public class delo_gogogo : MonoBehaviour
 
                     Vector3 dif = target.transform.position - transform.position;
                     dif.Normalize();
-                    float rotatteto = Mathf.Atan2(dif.y, dif.x) * Mathf.Rad2Deg;
-                    transform.rotation = Quaternion.Euler(0f, 0f, (rotatteto - 90) / 2);
+                    float angle = Mathf.Atan2(dif.y, dif.x) * Mathf.Rad2Deg;
+                    transform.rotation = Quaternion.Euler(0f, 0f, (angle - 90) / 2);
 
                     transform.Translate(transform.up * Time.deltaTime * speed);
                 }
@@ -136,8 +136,8 @@ public class delo_gogogo : MonoBehaviour
 
                     Vector3 dif = target.transform.position - transform.position;
                     dif.Normalize();
-                    float rotatteto = Mathf.Atan2(dif.y, dif.x) * Mathf.Rad2Deg;
-                    transform.rotation = Quaternion.Euler(0f, 0f, (rotatteto - 90) / 2);
+                    float angle = Mathf.Atan2(dif.y, dif.x) * Mathf.Rad2Deg;
+                    transform.rotation = Quaternion.Euler(0f, 0f, (angle - 90) / 2);
 
                     transform.Translate(transform.up * Time.deltaTime * speed);
                 }

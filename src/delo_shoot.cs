@@ -71,7 +71,6 @@ public class delo_shoot : MonoBehaviour
                     big = false;
                     time = 0;
                     expected = 0;
-                    GameObject Game_object1 = a1;
                     // The prefab's own fields are set before Instantiate, so the clone starts with
                     // this damage, speed and target.
                     a1.gameObject.GetComponent<delo_gogogo>().dmg = dmg;
@@ -79,23 +78,22 @@ public class delo_shoot : MonoBehaviour
                     a1.gameObject.GetComponent<delo_gogogo>().target = target;
                     Vector3 dif = target.transform.position - transform.position;
                     dif.Normalize();
-                    float rotatteto = Mathf.Atan2(dif.y, dif.x) * Mathf.Rad2Deg;
+                    float angle = Mathf.Atan2(dif.y, dif.x) * Mathf.Rad2Deg;
                     // Random.Range(-7, 8) with ints adds a spread of -7..7 degrees.
-                    Instantiate(Game_object1, transform.position, Quaternion.Euler(transform.rotation.x, transform.rotation.y, rotatteto / 2 - 45 + Random.Range(-7, 8)));
+                    Instantiate(a1, transform.position, Quaternion.Euler(transform.rotation.x, transform.rotation.y, angle / 2 - 45 + Random.Range(-7, 8)));
                 }
                 else // my
                 {
                     big = false;
                     time = 0;
                     expected = 0;
-                    GameObject Game_object1 = a2;
                     a2.gameObject.GetComponent<delo_gogogo>().dmg = dmg;
                     a2.gameObject.GetComponent<delo_gogogo>().speed = speed;
                     a2.gameObject.GetComponent<delo_gogogo>().target = target;
                     Vector3 dif = target.transform.position - transform.position;
                     dif.Normalize();
-                    float rotatteto = Mathf.Atan2(dif.y, dif.x) * Mathf.Rad2Deg;
-                    Instantiate(Game_object1, transform.position, Quaternion.Euler(transform.rotation.x, transform.rotation.y, rotatteto / 2 - 45 + Random.Range(-7, 8)));
+                    float angle = Mathf.Atan2(dif.y, dif.x) * Mathf.Rad2Deg;
+                    Instantiate(a2, transform.position, Quaternion.Euler(transform.rotation.x, transform.rotation.y, angle / 2 - 45 + Random.Range(-7, 8)));
                 }
 
             }

@@ -96,9 +96,7 @@ public class folow : MonoBehaviour
                 isRunning = false;
                 time = 0;
                 expected = 0;
-                // bd and a1 are the same prefab, so the values set on it are copied into every
-                // clone Instantiate makes.
-                GameObject bd = a1;
+                // The values set on the prefab a1 are copied into every clone Instantiate makes.
                 a1.gameObject.GetComponent<monster_gogogo>().dmg = damage;
                 a1.gameObject.GetComponent<monster_gogogo>().speed = bullet_speed;
 
@@ -109,7 +107,7 @@ public class folow : MonoBehaviour
                 // Bullets move with Translate(transform.up) in their own space, which applies the
                 // rotation twice; halving the angle makes up for it. Aiming right (0°) gives z =
                 // -45, which moves along +x. Range(-7, 8) on ints adds -7..7 degrees.
-                Instantiate(bd, transform.position, Quaternion.Euler(transform.rotation.x, transform.rotation.y, (angle / 2) - 45 + (UnityEngine.Random.Range(-7, 8))));
+                Instantiate(a1, transform.position, Quaternion.Euler(transform.rotation.x, transform.rotation.y, (angle / 2) - 45 + (UnityEngine.Random.Range(-7, 8))));
 
             }
         }
@@ -131,19 +129,18 @@ public class folow : MonoBehaviour
                 isRunning = false;
                 time = 0;
                 expected = 0;
-                GameObject bd = a1;
-                bd.GetComponent<monster_gogogo>().dmg = damage;
+                a1.GetComponent<monster_gogogo>().dmg = damage;
                 a1.gameObject.GetComponent<monster_gogogo>().speed = bullet_speed;
-                int cocainBalance = 1;
-                // Fires n_shoot bullets, k running 1..n_shoot; with n_shoot 0 nothing fires.
-                for (; cocainBalance != (n_shoot+1); cocainBalance++)
+                int shot = 1;
+                // Fires n_shoot bullets, shot running 1..n_shoot; with n_shoot 0 nothing fires.
+                for (; shot != (n_shoot+1); shot++)
                 {
                     a1.gameObject.GetComponent<monster_gogogo>().dmg = damage;
 
                     Vector3 relativePos = (target.position - transform.position);
                     relativePos.Normalize();
                     float angle = Mathf.Atan2(relativePos.y, relativePos.x) * Mathf.Rad2Deg;
-                    Instantiate(bd, transform.position, Quaternion.Euler(transform.rotation.x, transform.rotation.y, (angle / 2) - 45 + (cocainBalance * (360/n_shoot))));
+                    Instantiate(a1, transform.position, Quaternion.Euler(transform.rotation.x, transform.rotation.y, (angle / 2) - 45 + (shot * (360/n_shoot))));
 
                 }
 

@@ -104,15 +104,14 @@ public class shoot : MonoBehaviour
             big = false;
             time = 0;
             expected = 0;
-            GameObject bd = a1;
             // The damage is set on the prefab before Instantiate so the clones copy it.
-            bd.GetComponent<gogogo>().dmg = dmg_barel;
+            a1.GetComponent<gogogo>().dmg = dmg_barel;
 
-            int cocainBalance = 1;
+            int shot = 1;
             
-            for (; cocainBalance != (n_barel + 1); cocainBalance++)
+            for (; shot != (n_barel + 1); shot++)
             {
-                bd.gameObject.GetComponent<gogogo>().dmg = dmg_barel;
+                a1.gameObject.GetComponent<gogogo>().dmg = dmg_barel;
 
                 Vector3 dir = Camera.main.ScreenToWorldPoint(Input.mousePosition) - transform.position;
                 dir.Normalize();
@@ -120,7 +119,7 @@ public class shoot : MonoBehaviour
 
                 // Float division spaces the shots by 180/n_barel in z: with 3 shots the offsets
                 // are 60, 120 and 180. With n_barel 0 the loop does not run.
-                Instantiate(bd, transform.position, Quaternion.Euler(transform.rotation.x, transform.rotation.y, ((angle - 90)/2) + cocainBalance*(180f/n_barel)));
+                Instantiate(a1, transform.position, Quaternion.Euler(transform.rotation.x, transform.rotation.y, ((angle - 90)/2) + shot*(180f/n_barel)));
             }
 
         }
