@@ -10,33 +10,33 @@ public class DevCon : MonoBehaviour
     public InputField in2;
     public spawn sp;
     public shoot st;
-    string st1;
-    string st2;
-    bool enb;
+    string command;
+    string amount;
+    bool unlocked;
 
     public void send()
     {
-        st1 = in1.text;
-        st2 = in2.text;
-        // Entering this fixed code in the first field unlocks the commands. enb then stays true
-        // for the object's lifetime.
-        if (st1 == "314159265358979323")
+        command = in1.text;
+        amount = in2.text;
+        // Entering this fixed code in the first field unlocks the commands. unlocked then stays
+        // true for the object's lifetime.
+        if (command == "314159265358979323")
         {
-            enb = true;
+            unlocked = true;
         }
-        if (enb == true)
+        if (unlocked == true)
         {
-            switch (st1)
+            switch (command)
             {
                 case "money":
-                    // st2 must parse as an int, otherwise int.Parse throws.
-                    sp.money += int.Parse(st2);
+                    // amount must parse as an int, otherwise int.Parse throws.
+                    sp.money += int.Parse(amount);
                     break;
                 case "dmg":
-                    st.dmg += int.Parse(st2);
+                    st.dmg += int.Parse(amount);
                     break;
                 case "lvl":
-                    sp.lvl += int.Parse(st2);
+                    sp.lvl += int.Parse(amount);
                     break;
 
             }
