@@ -19,8 +19,8 @@ public class cannon : MonoBehaviour
     public float multi234 = 2;
     public float cost234 = 5000;
 
-    bool bol35;
-    bool bol80;
+    bool reached35;
+    bool reached80;
 
     public GameObject cannon1;
     public GameObject cannon2;
@@ -53,17 +53,17 @@ public class cannon : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // bol35 and bol80 make each price refresh happen once, on the first frame the level is
-        // reached.
-        if (spw.GetComponent<spawn>().lvl >= 35 & !bol35)
+        // reached35 and reached80 make each price refresh happen once, on the first frame the level
+        // is reached.
+        if (spw.GetComponent<spawn>().lvl >= 35 & !reached35)
         {
-            bol35 = true;
+            reached35 = true;
             cn1_dmg_tx.text = cost23.ToString();
             cn1_buy_tx.text = cost.ToString();
         }
-        if (spw.GetComponent<spawn>().lvl >= 80 & !bol80)
+        if (spw.GetComponent<spawn>().lvl >= 80 & !reached80)
         {
-            bol80 = true;
+            reached80 = true;
             cn2_buy_tx.text = cost2.ToString();
             cn2_dmg_tx.text = cost234.ToString();
         }
