@@ -13,11 +13,11 @@ public class shoot : MonoBehaviour
     public GameObject a1;
     public Text tx_buydmg;
     public float time;
-    private bool big;
+    private bool ready;
     private float expected;
 
     public float time0;
-    private bool big0;
+    private bool ready0;
     private float expected0;
 
     public float dmg_barel;
@@ -49,10 +49,10 @@ public class shoot : MonoBehaviour
         showDMG.text = "DMG : " + dmg.ToString(); 
         showBarrelDMG.text = "Special DMG : " + dmg_barel.ToString();
         showBarrelN.text = "Special number : " + n_barel.ToString();
-        // A left click fires only once big0 is set, at least 0.1 s after the last shot.
-        if (Input.GetMouseButtonDown(0) & time0 >= expected0 & big0)
+        // A left click fires only once ready0 is set, at least 0.1 s after the last shot.
+        if (Input.GetMouseButtonDown(0) & time0 >= expected0 & ready0)
         {
-            big0 = false;
+            ready0 = false;
             time0 = 0;
             expected0 = 0;
             a1.gameObject.GetComponent<gogogo>().dmg = dmg;
@@ -73,18 +73,18 @@ public class shoot : MonoBehaviour
         {
             time += Time.deltaTime;
         }
-        if ((time >= 3) & !big)
+        if ((time >= 3) & !ready)
         {
-            big = true;
+            ready = true;
             expected = time;
         }
         if (time0 < 10)
         {
             time0 += Time.deltaTime;
         }
-        if ((time0 >= 0.1f) & !big0)
+        if ((time0 >= 0.1f) & !ready0)
         {
-            big0 = true;
+            ready0 = true;
             expected0 = time0;
         }
     }
@@ -99,9 +99,9 @@ public class shoot : MonoBehaviour
     public void BarelShot()
     {
         // Right click and the button fire the spread at most once every 3 s.
-        if (time >= expected & big)
+        if (time >= expected & ready)
         {
-            big = false;
+            ready = false;
             time = 0;
             expected = 0;
             // The damage is set on the prefab before Instantiate so the clones copy it.
