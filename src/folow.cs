@@ -42,14 +42,14 @@ public class folow : MonoBehaviour
         }
         Rnd = new System.Random();
         spawner = GameObject.FindGameObjectWithTag("spwn");
-        GameObject cw = Instantiate(healthbar, transform);
-        cw.GetComponent<healthbar>().maxhp = HP;
+        GameObject bar = Instantiate(healthbar, transform);
+        bar.GetComponent<healthbar>().maxhp = HP;
         // Detached so the bar doesn't rotate or scale with the monster; it follows through its
         // target field instead.
-        cw.transform.parent = null;
-        cw.transform.localScale = new Vector3(1, 0.2f, 1);
-        cw.transform.rotation = Quaternion.Euler(0, 0, 0);
-        cw.GetComponent<healthbar>().target = this.transform;
+        bar.transform.parent = null;
+        bar.transform.localScale = new Vector3(1, 0.2f, 1);
+        bar.transform.rotation = Quaternion.Euler(0, 0, 0);
+        bar.GetComponent<healthbar>().target = this.transform;
         
     }
 
